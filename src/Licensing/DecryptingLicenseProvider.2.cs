@@ -467,16 +467,16 @@ namespace Licensing
 		}
 		internal class ConfigKeys
 		{
-			internal static string ValueSlot02;
-			internal static string ValueSlot03;
-			internal static string ValueSlot04;
-			internal static string ValueSlot05;
-			internal static string ValueSlot06;
-			internal static string ValueSlot07;
-			internal static string ValueSlot08;
-			internal static string ValueSlot09;
-			internal static string ValueSlot10;
-			internal static string ValueSlot11;
+			internal static string cd;
+			internal static string cg;
+			internal static string cKvpGNs2B;
+			internal static string mlfQ3vFP2;
+			internal static string s94v0ACiS;
+			internal static string G8egZsG93;
+			internal static string OiCGXjSDb;
+			internal static string TQrl6KwQS;
+			internal static string co5Y5ylfo;
+			internal static string GYW4STbXq;
 			internal static string ValueSlot12;
 			internal static string ValueSlot13;
 			internal static string ValueSlot14;
@@ -509,16 +509,16 @@ namespace Licensing
 			{
 				// This runs before any table lookup below, in both constructors, so keep it first.
 				AppBootstrap.BaseInitializer.SLV0fFIsptsZtjvFft17();
-				ValueSlot02 = Resources2.StringTable.UTDkkB5R8(8058);
-				ValueSlot03 = Resources2.StringTable.UTDkkB5R8(8108);
-				ValueSlot04 = Resources2.StringTable.UTDkkB5R8(8124);
-				ValueSlot05 = Resources2.StringTable.UTDkkB5R8(8162);
-				ValueSlot06 = Resources2.StringTable.UTDkkB5R8(8194);
-				ValueSlot07 = Resources2.StringTable.UTDkkB5R8(8232);
-				ValueSlot08 = Resources2.StringTable.UTDkkB5R8(8274);
-				ValueSlot09 = Resources2.StringTable.UTDkkB5R8(8316);
-				ValueSlot10 = Resources2.StringTable.UTDkkB5R8(8354);
-				ValueSlot11 = Resources2.StringTable.UTDkkB5R8(8392);
+				cd = Resources2.StringTable.UTDkkB5R8(8058);
+				cg = Resources2.StringTable.UTDkkB5R8(8108);
+				cKvpGNs2B = Resources2.StringTable.UTDkkB5R8(8124);
+				mlfQ3vFP2 = Resources2.StringTable.UTDkkB5R8(8162);
+				s94v0ACiS = Resources2.StringTable.UTDkkB5R8(8194);
+				G8egZsG93 = Resources2.StringTable.UTDkkB5R8(8232);
+				OiCGXjSDb = Resources2.StringTable.UTDkkB5R8(8274);
+				TQrl6KwQS = Resources2.StringTable.UTDkkB5R8(8316);
+				co5Y5ylfo = Resources2.StringTable.UTDkkB5R8(8354);
+				GYW4STbXq = Resources2.StringTable.UTDkkB5R8(8392);
 				ValueSlot12 = Resources2.StringTable.UTDkkB5R8(8438);
 				ValueSlot13 = Resources2.StringTable.UTDkkB5R8(8472);
 				ValueSlot14 = Resources2.StringTable.UTDkkB5R8(8534);

@@ -17,17 +17,17 @@ namespace Licensing
 			byte[] key = Key;
 			byte[] iv = InitializationVector;
 			RijndaelManaged rijndaelManaged = new RijndaelManaged();
-			Lydks6MeRU(rijndaelManaged, CipherMode.CBC);
-			ICryptoTransform transform = (ICryptoTransform)g7Jkz75X0H(rijndaelManaged, key, iv);
+			SetCipherMode(rijndaelManaged, CipherMode.CBC);
+			ICryptoTransform transform = (ICryptoTransform)CreateEncryptor2(rijndaelManaged, key, iv);
 			MemoryStream memoryStream = new MemoryStream();
 			CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
-			byte[] input = (byte[])ekVQ9GVfU0(cc(), value);
-			WQQQkGMJ4Y(cryptoStream, input, 0, input.Length);
-			P99QQo5hMa(cryptoStream);
-			byte[] output = (byte[])cwxQUkg6Jb(memoryStream);
-			CxQQJUl4uq(memoryStream);
-			CxQQJUl4uq(cryptoStream);
-			return (string)XVfQqOGqbH(output);
+			byte[] input = (byte[])GetEncodingBytes(GetUnicodeEncoding(), value);
+			WriteStream(cryptoStream, input, 0, input.Length);
+			FlushCryptoStream(cryptoStream);
+			byte[] output = (byte[])MemoryStreamToArray(memoryStream);
+			CloseStream(memoryStream);
+			CloseStream(cryptoStream);
+			return (string)ToBase64String(output);
 		}
 	}
 }
