@@ -64,6 +64,18 @@ namespace TraderClock
         private Dictionary<int, MarketEntry> marketInfo = new Dictionary<int, MarketEntry>();
         private readonly string[] _groups;
 
+        public ClockWindow()
+        {
+            InitializeComponent();
+            ds = new DataSet();
+            ActualWidthOfScreen = Screen.PrimaryScreen.Bounds.Width;
+            _groups = new[] { "Theme_O.xaml", "Theme_Y.xaml" };
+            timer_1.Interval = 1000;
+            timer_1.Elapsed += timer_1_Elapsed;
+            initClockStyle();
+            poitionClockWindow_Loaded();
+        }
+
         void CheckUpdate()
         {
             string versionURL = @"http://updates.example/APPUpdate/VersionInfo_TC1.xml";
@@ -239,6 +251,7 @@ namespace TraderClock
             timer_1.Start();
             _msgDialog = new MarketInfo();
             _msgDialog.LoadMarkets();
+            CheckUpdate();
         }
 
         /// <summary>
@@ -298,8 +311,8 @@ namespace TraderClock
         {
             //Read lastest trading hours in XML Format
             ds.Clear();
-            readXmlData(ds, System.IO.File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\" + Settings.Default.userMarketsFile)
-                    ? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\" + Settings.Default.userMarketsFile : Settings.Default.DefaultMarketsFile);
+            readXmlData(ds, System.IO.File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\TraderClock\" + Settings.Default.userMarketsFile)
+                    ? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\TraderClock\" + Settings.Default.userMarketsFile : Settings.Default.DefaultMarketsFile);
             compute_dateTime(ds);
             //end
 
@@ -317,7 +330,7 @@ namespace TraderClock
                         //create a new arc
                         Microsoft.Expression.Shapes.Arc arc = new Microsoft.Expression.Shapes.Arc();
 
-                        arc.Name = "norm-" + dataRow["ArcName"];
+                        arc.Name = "normal" + dataRow["ArcName"];
                         arc.ArcThickness = itemMargin;
                         arc.ArcThicknessUnit = Microsoft.Expression.Media.UnitType.Pixel;
                         arc.Margin = new Thickness(itemMargin_Start + 14 * matchCounter);
@@ -325,8 +338,8 @@ namespace TraderClock
                         arc.StrokeThickness = StrokeThickness;
 
 
-                        string str_startHour = DateTime.Parse(dataRow["StartTime"].ToString()).ToString("HH:mm");
-                        string str_endHour = DateTime.Parse(dataRow["EndTime"].ToString()).ToString("HH:mm");
+                        string str_startHour = DateTime.Parse(dataRow["ConvertedStartTime"].ToString()).ToString("HH:mm");
+                        string str_endHour = DateTime.Parse(dataRow["ConvertedEndTime"].ToString()).ToString("HH:mm");
                         string[] startHour = str_startHour.Split(':');
                         string[] endHour = str_endHour.Split(':');
                         arc.StartAngle = 0.5 * (int.Parse(startHour[0]) * 60 + int.Parse(startHour[1]));
