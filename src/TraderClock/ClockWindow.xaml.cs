@@ -78,7 +78,7 @@ namespace TraderClock
 
         void CheckUpdate()
         {
-            string versionURL = @"http://updates.example/APPUpdate/VersionInfo_TC1.xml";
+            string versionURL = @"https://updates.example/APPUpdate/VersionInfo_TC1.xml";
             XmlDocument doc = new XmlDocument();
             try
             {
