@@ -153,8 +153,11 @@ namespace TraderClock
 
                 if (_stockImages.ContainsKey(mktID))
                 {
+                    // An initialized image can't take a new source, and the new quotes may be more
+                    // than before, so the charts are made anew at their sizes.
+                    _stockImages[mktID] = new BitmapImage[_xdocs[mktID].Root.Elements("finance").Count()];
                     for (int i = 0; i < _xdocs[mktID].Root.Elements("finance").Count(); i++)
-                        _stockImages[mktID][i].UriSource = new Uri("http://www.google.com/finance/getchart?q=" + HttpUtility.UrlEncode(_xdocs[mktID].Root.Elements("finance").ElementAt(i).Element("symbol").Attribute("data").Value) + "&p=2d");
+                        _stockImages[mktID][i] = new BitmapImage(new Uri("http://www.google.com/finance/getchart?q=" + HttpUtility.UrlEncode(_xdocs[mktID].Root.Elements("finance").ElementAt(i).Element("symbol").Attribute("data").Value) + "&p=2d"));
                 }
                 else
                 {
@@ -189,7 +192,7 @@ namespace TraderClock
             marketTitle.Content = curMktRow["name"];
 
             // Rows are blanked first so that a market with fewer quotes does not keep the previous
-            // market's names, values and charts.
+            // market's names, values, changes and charts.
             ClearStockInfo();
 
             XElement root = resultedXmlData.Root;
@@ -230,6 +233,9 @@ namespace TraderClock
             firstValue.Content = "";
             secondValue.Content = "";
             thirdValue.Content = "";
+            firstChange.Content = "";
+            secondChange.Content = "";
+            thirdChange.Content = "";
             firstFlag.Source = _dummyImage;
             secondFlag.Source = _dummyImage;
             thirdFlag.Source = _dummyImage;
