@@ -202,7 +202,7 @@ namespace TraderClock
 
         private void ExitMenuItemClick(object sender, EventArgs e)
         {
-            notifyIcon.Visible = false;
+            // The tray icon stays until the window closes at shutdown, so a No leaves it reachable.
             confirmExit();
         }
 
@@ -642,6 +642,8 @@ namespace TraderClock
         {
             Settings.Default.ClockPosition = RestoreBounds;
             Settings.Default.Save(); 
+            timer_1.Stop();
+            notifyIcon.Dispose();
         }
 
     }
