@@ -438,6 +438,7 @@ namespace TraderClock
         {
             StyleManager.Language.setThemeDic("Theme_O.xaml", _groups);
             refreshArcColors();
+            _msgDialog.Close();
             _msgDialog = new MarketInfo();
             _msgDialog.LoadMarkets();
         }
@@ -449,6 +450,7 @@ namespace TraderClock
         {
             StyleManager.Language.setThemeDic("Theme_Y.xaml", _groups);
             refreshArcColors();
+            _msgDialog.Close();
             _msgDialog = new MarketInfo();
             _msgDialog.LoadMarkets();
         }
@@ -474,6 +476,7 @@ namespace TraderClock
 
         void fileWin_Closed(object sender, EventArgs e)
         {
+            _msgDialog.Close();
             _msgDialog = new MarketInfo();
             _msgDialog.LoadMarkets();
             buildClockUI();

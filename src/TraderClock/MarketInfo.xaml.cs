@@ -24,6 +24,7 @@ namespace TraderClock
         {
             InitializeComponent();
             _kTimer.Elapsed += _kTimer_Elapsed;
+            Closed += delegate { _kTimer.Stop(); };
         }
         public void LoadMarkets()
         {
