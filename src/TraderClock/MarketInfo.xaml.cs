@@ -23,8 +23,8 @@ namespace TraderClock
         public MarketInfo()
         {
             InitializeComponent();
-            _kTimer.Elapsed += _kTimer_Elapsed;
-            Closed += delegate { _kTimer.Stop(); };
+            _clockTimer.Elapsed += _clockTimer_Elapsed;
+            Closed += delegate { _clockTimer.Stop(); };
         }
         public void LoadMarkets()
         {
@@ -37,7 +37,7 @@ namespace TraderClock
 
             LoadMarketUrls();
         }
-        void _kTimer_Elapsed(object sender, ElapsedEventArgs e)
+        void _clockTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             // The timer raises Elapsed on a worker thread, so the hand update is marshalled to the
             // window's dispatcher, which owns the rotation transforms.
@@ -104,14 +104,14 @@ namespace TraderClock
 
                 // The mktID must exist in the table, because indexing [0] on an empty Select
                 // result throws.
-                DataRow curMktRow = _mktTable.Tables[0].Select("mktID=" + _curMktID + "")[0];
+                DataRow curMktRow = _mktTable.Tables[0].Select("mktID=" + _curMktID)[0];
 
                 // toTimeZone must be assigned before the timer starts, because every tick reads
                 // it.
                 toTimeZone = TimeZoneInfo.FindSystemTimeZoneById(curMktRow["timezoneID"].ToString());
 
                 // The clock hands only begin moving once a market has been selected.
-                _kTimer.Start();
+                _clockTimer.Start();
 
                 // A quote fetched less than _updateInterval seconds ago is reused without a new
                 // request. For example, fetched at 10:00:00, a reselect at 10:00:45 reuses it,
@@ -188,7 +188,7 @@ namespace TraderClock
             // Nothing is drawn until both the quotes and the chart images exist for this market.
             if (!_xdocs.ContainsKey(mktID) || !_stockImages.ContainsKey(mktID)) return;
             XDocument resultedXmlData = _xdocs[mktID];
-            DataRow curMktRow = _mktTable.Tables[0].Select("mktID=" + _curMktID + "")[0];
+            DataRow curMktRow = _mktTable.Tables[0].Select("mktID=" + _curMktID)[0];
 
             marketTitle.Content = curMktRow["name"];
 
@@ -241,7 +241,7 @@ namespace TraderClock
             secondFlag.Source = _dummyImage;
             thirdFlag.Source = _dummyImage;
         }
-        private void ShowStockInfo(XDocument resultedXmlData, Int32 mktIDu, Int32 sequenceNumber)
+        private void ShowStockInfo(XDocument resultedXmlData, Int32 mktID, Int32 sequenceNumber)
         {
             // Every display path checks the setting again, so turning it off stops all quote
             // updates.
@@ -249,7 +249,7 @@ namespace TraderClock
             firstName.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("title").Attribute("data").Value;
             firstValue.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("price").Attribute("data").Value;
             firstChange.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("change_pct").Attribute("data").Value + "%";
-            firstFlag.Source = _stockImages[mktIDu][sequenceNumber];
+            firstFlag.Source = _stockImages[mktID][sequenceNumber];
             // Colours are reset to neutral before the early returns below. A zero or empty change
             // therefore never keeps the colouring of an earlier quote.
             firstChange.Foreground = (Brush)Application.Current.Resources["00_YELLOW"];
@@ -271,13 +271,13 @@ namespace TraderClock
                 firstValue.Foreground = (Brush)Application.Current.Resources["02_LIGHT_STEEL"];
             }
         }
-        private void ShowStockInfoTier2(XDocument resultedXmlData, Int32 mktIDu, Int32 sequenceNumber)
+        private void ShowStockInfoTier2(XDocument resultedXmlData, Int32 mktID, Int32 sequenceNumber)
         {
             if (Settings.Default.enableGoogleFinanceInquiries == false) return;
             secondName.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("title").Attribute("data").Value;
             secondValue.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("price").Attribute("data").Value;
             secondChange.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("change_pct").Attribute("data").Value + "%";
-            secondFlag.Source = _stockImages[mktIDu][sequenceNumber];
+            secondFlag.Source = _stockImages[mktID][sequenceNumber];
             secondChange.Foreground = (Brush)Application.Current.Resources["00_YELLOW"];
             secondValue.Foreground = (Brush)Application.Current.Resources["00_WHITE"];
 
@@ -295,13 +295,13 @@ namespace TraderClock
                 secondValue.Foreground = (Brush)Application.Current.Resources["02_LIGHT_STEEL"];
             }
         }
-        private void ShowStockInfoTier3(XDocument resultedXmlData, Int32 mktIDu, Int32 sequenceNumber)
+        private void ShowStockInfoTier3(XDocument resultedXmlData, Int32 mktID, Int32 sequenceNumber)
         {
             if (Settings.Default.enableGoogleFinanceInquiries == false) return;
             thirdName.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("title").Attribute("data").Value;
             thirdValue.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("price").Attribute("data").Value;
             thirdChange.Content = resultedXmlData.Root.Elements("finance").ElementAt(sequenceNumber).Element("change_pct").Attribute("data").Value + "%";
-            thirdFlag.Source = _stockImages[mktIDu][sequenceNumber];
+            thirdFlag.Source = _stockImages[mktID][sequenceNumber];
             thirdChange.Foreground = (Brush)Application.Current.Resources["00_YELLOW"];
             thirdValue.Foreground = (Brush)Application.Current.Resources["00_WHITE"];
 
@@ -340,7 +340,7 @@ namespace TraderClock
         /// <summary>
         /// The timer ticks every 1000 ms, and each tick redraws the hands.
         /// </summary>
-        private Timer _kTimer = new Timer(1000);
+        private Timer _clockTimer = new Timer(1000);
         private int _curMktID ;
         private TimeZoneInfo toTimeZone;
         #endregion
