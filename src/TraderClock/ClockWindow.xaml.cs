@@ -47,7 +47,7 @@ namespace TraderClock
         System.Windows.Forms.NotifyIcon notifyIcon;
         MarketInfo _msgDialog;
         DataSet ds;
-        private readonly System.Timers.Timer timer_1 = new System.Timers.Timer();
+        private readonly System.Timers.Timer clockTimer = new System.Timers.Timer();
         readonly double ActualWidthOfScreen;       //actual width of the screen
         int previous_hour = 0;
         internal class MarketEntry
@@ -57,8 +57,8 @@ namespace TraderClock
             public string TimeZoneId;
             public DateTime OpenTime;
             public DateTime CloseTime;
-            public DateTime SourceOpenTime;
-            public DateTime SourceCloseTime;
+            public DateTime LocalOpenTime;
+            public DateTime LocalCloseTime;
             public bool IsOpen;
         }
         private Dictionary<int, MarketEntry> marketInfo = new Dictionary<int, MarketEntry>();
@@ -70,8 +70,8 @@ namespace TraderClock
             ds = new DataSet();
             ActualWidthOfScreen = Screen.PrimaryScreen.Bounds.Width;
             _groups = new[] { "Theme_O.xaml", "Theme_Y.xaml" };
-            timer_1.Interval = 1000;
-            timer_1.Elapsed += timer_1_Elapsed;
+            clockTimer.Interval = 1000;
+            clockTimer.Elapsed += clockTimer_Elapsed;
             initClockStyle();
             poitionClockWindow_Loaded();
         }
@@ -248,7 +248,7 @@ namespace TraderClock
             initialLanguage();
             createNotifyIcon();
             buildClockUI();
-            timer_1.Start();
+            clockTimer.Start();
             _msgDialog = new MarketInfo();
             _msgDialog.LoadMarkets();
             CheckUpdate();
@@ -262,7 +262,7 @@ namespace TraderClock
             this.DragMove();
         }
 
-        private void timer_1_Elapsed(object sender, ElapsedEventArgs e)
+        private void clockTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             //Hourly chime
             if (Settings.Default.HourlyChime)
@@ -368,8 +368,8 @@ namespace TraderClock
                         currentMarketInfo.TimeZoneId = dataRow["Timezone"].ToString();
                         currentMarketInfo.OpenTime = DateTime.Parse(dataRow["StartTime"].ToString());
                         currentMarketInfo.CloseTime = DateTime.Parse(dataRow["EndTime"].ToString());
-                        currentMarketInfo.SourceOpenTime = DateTime.Parse(dataRow["ConvertedStartTime"].ToString());
-                        currentMarketInfo.SourceCloseTime = DateTime.Parse(dataRow["ConvertedEndTime"].ToString());
+                        currentMarketInfo.LocalOpenTime = DateTime.Parse(dataRow["ConvertedStartTime"].ToString());
+                        currentMarketInfo.LocalCloseTime = DateTime.Parse(dataRow["ConvertedEndTime"].ToString());
                         currentMarketInfo.IsOpen = false;
                         MarketEntry item = currentMarketInfo;
                         marketInfo.Add(int.Parse(dataRow["ArcName"].ToString()), item);
@@ -645,7 +645,7 @@ namespace TraderClock
         {
             Settings.Default.ClockPosition = RestoreBounds;
             Settings.Default.Save(); 
-            timer_1.Stop();
+            clockTimer.Stop();
             notifyIcon.Dispose();
         }
 
