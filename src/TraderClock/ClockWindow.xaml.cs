@@ -91,7 +91,7 @@ namespace TraderClock
                 string xmlDownloadURL = node["DownloadURL"].InnerText;
                 // using System.Version to parse and compare version
                 Version serverVersion = new Version(xmlVersion);
-                Version clientVersion = new Version(Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                Version clientVersion = Assembly.GetExecutingAssembly().GetName().Version;
                 // if current has lower version
                 if (serverVersion.CompareTo(clientVersion) > 0)
                 {
@@ -371,8 +371,7 @@ namespace TraderClock
                         currentMarketInfo.LocalOpenTime = DateTime.Parse(dataRow["ConvertedStartTime"].ToString());
                         currentMarketInfo.LocalCloseTime = DateTime.Parse(dataRow["ConvertedEndTime"].ToString());
                         currentMarketInfo.IsOpen = false;
-                        MarketEntry item = currentMarketInfo;
-                        marketInfo.Add(int.Parse(dataRow["ArcName"].ToString()), item);
+                        marketInfo.Add(int.Parse(dataRow["ArcName"].ToString()), currentMarketInfo);
                         matchCounter += 1;
                     }
                 }
@@ -402,7 +401,7 @@ namespace TraderClock
             if (point1.Y - 120 > 0)
                 _msgDialog.Top = point1.Y - 100;
             else
-                _msgDialog.Top = (point1).Y + 3;
+                _msgDialog.Top = point1.Y + 3;
 
             //always on top
             _msgDialog.Topmost = true;
@@ -411,7 +410,7 @@ namespace TraderClock
             try
             {
                 Microsoft.Expression.Shapes.Arc tempArc = sender as Microsoft.Expression.Shapes.Arc;
-                _msgDialog.SelectMarket(int.Parse(tempArc.Name.Substring(6, (tempArc.Name).Length - 6)));
+                _msgDialog.SelectMarket(int.Parse(tempArc.Name.Substring(6)));
             }
             catch (Exception ex)
             {
@@ -541,7 +540,7 @@ namespace TraderClock
                 if (previous_hour != System.Convert.ToInt16(currentHour_DateTime.ToString("%h")))
                 {
                     System.Media.SystemSounds.Exclamation.Play();
-                    previous_hour = System.Convert.ToInt16((currentHour_DateTime.ToString("%h")));
+                    previous_hour = System.Convert.ToInt16(currentHour_DateTime.ToString("%h"));
                 }
             }
         }
@@ -563,10 +562,9 @@ namespace TraderClock
                 {
                     if (currentTime.TimeOfDay > item.Value.OpenTime.TimeOfDay)
                         if (currentTime.TimeOfDay < item.Value.CloseTime.TimeOfDay)
-                            if (!(item.Value.IsOpen))
+                            if (!item.Value.IsOpen)
                             {
-                                var ctrl = marketInfo[item.Key];
-                                ctrl.IsOpen = true;
+                                item.Value.IsOpen = true;
                                 Microsoft.Expression.Shapes.Arc tempArc = (Microsoft.Expression.Shapes.Arc)(_kZone.FindName(item.Value.ArcName));
                                 tempArc.Stroke = this.FindResource("marketOpenStrok") as LinearGradientBrush;
                                 tempArc.Fill = this.FindResource("gradientColorOfOpenArc") as RadialGradientBrush;
@@ -579,10 +577,9 @@ namespace TraderClock
                     if (currentTime.TimeOfDay >= item.Value.OpenTime.TimeOfDay)
                         if (currentTime.TimeOfDay <= item.Value.CloseTime.TimeOfDay)
                             continue;
-                    if ((item.Value.IsOpen))
+                    if (item.Value.IsOpen)
                     {
-                        var ctrl = marketInfo[item.Key];
-                        ctrl.IsOpen = false;
+                        item.Value.IsOpen = false;
                         Microsoft.Expression.Shapes.Arc tempArc = (Microsoft.Expression.Shapes.Arc)(_kZone.FindName(item.Value.ArcName));
                         tempArc.Stroke = this.FindResource("marketStrokeOfCloseArc") as LinearGradientBrush;
                         tempArc.Fill = this.FindResource("gradientColorOfCloseArc") as RadialGradientBrush;
