@@ -152,30 +152,21 @@ namespace TraderClock
                 else
                     _updatedTime.Add(mktID, DateTime.Now);
 
-                if (_stockImages.ContainsKey(mktID))
+                // One chart image is created per finance element, at the same index, so that
+                // the ShowStockInfo methods can pair them by sequence number. The charts are made
+                // anew at every fetch, because an initialized image can't take a new source and the
+                // new quotes may be more than before.
+                var newImages = new BitmapImage[_xdocs[mktID].Root.Elements("finance").Count()];
+                for (int i = 0; i < _xdocs[mktID].Root.Elements("finance").Count(); i++)
                 {
-                    // An initialized image can't take a new source, and the new quotes may be more
-                    // than before, so the charts are made anew at their sizes.
-                    _stockImages[mktID] = new BitmapImage[_xdocs[mktID].Root.Elements("finance").Count()];
-                    for (int i = 0; i < _xdocs[mktID].Root.Elements("finance").Count(); i++)
-                        _stockImages[mktID][i] = new BitmapImage(new Uri("http://www.google.com/finance/getchart?q=" + HttpUtility.UrlEncode(_xdocs[mktID].Root.Elements("finance").ElementAt(i).Element("symbol").Attribute("data").Value) + "&p=2d"));
+                    var finance = _xdocs[mktID].Root.Elements("finance").ElementAt(i);
+                    var image = new BitmapImage();
+                    image.BeginInit();
+                    image.UriSource = new Uri("http://www.google.com/finance/getchart?q=" + HttpUtility.UrlEncode(finance.Element("symbol").Attribute("data").Value) + "&p=2d");
+                    image.EndInit();
+                    newImages[i] = image;
                 }
-                else
-                {
-                    // One chart image is created per finance element, at the same index, so that
-                    // the ShowStockInfo methods can pair them by sequence number.
-                    var newImages = new BitmapImage[_xdocs[mktID].Root.Elements("finance").Count()];
-                    for (int i = 0; i < _xdocs[mktID].Root.Elements("finance").Count(); i++)
-                    {
-                        var finance = _xdocs[mktID].Root.Elements("finance").ElementAt(i);
-                        var image = new BitmapImage();
-                        image.BeginInit();
-                        image.UriSource = new Uri("http://www.google.com/finance/getchart?q=" + HttpUtility.UrlEncode(finance.Element("symbol").Attribute("data").Value) + "&p=2d");
-                        image.EndInit();
-                        newImages[i] = image;
-                    }
-                    _stockImages.Add(mktID, newImages);
-                }
+                _stockImages[mktID] = newImages;
             }
             catch(Exception ex)
             {
