@@ -311,8 +311,7 @@ namespace TraderClock
         {
             //Read lastest trading hours in XML Format
             ds.Clear();
-            readXmlData(ds, System.IO.File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\TraderClock\" + Settings.Default.userMarketsFile)
-                    ? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\TraderClock\" + Settings.Default.userMarketsFile : Settings.Default.DefaultMarketsFile);
+            readXmlData(ds, Settings.Default.MarketsFile);
             compute_dateTime(ds);
             //end
 

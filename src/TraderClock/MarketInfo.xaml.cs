@@ -28,12 +28,7 @@ namespace TraderClock
         }
         public void LoadMarkets()
         {
-            // A user file under the application-data TraderClock folder takes precedence over the
-            // default markets file.
-            _importFromFile(_mktTable, 
-                File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\TraderClock\" + Settings.Default.userMarketsFile)
-                ?Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\TraderClock\" + Settings.Default.userMarketsFile
-                :Settings.Default.DefaultMarketsFile);
+            _importFromFile(_mktTable, Settings.Default.MarketsFile);
 
             LoadMarketUrls();
         }

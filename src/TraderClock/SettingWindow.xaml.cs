@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using System.IO;
 using System.Windows;
@@ -13,7 +12,6 @@ namespace TraderClock
     /// </summary>
     public partial class SettingWindow : Window
     {
-        private readonly string userMarketsFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\TraderClock\" + Settings.Default.userMarketsFile;
         private readonly DataSet markets = new DataSet();
 
         public SettingWindow()
@@ -25,7 +23,7 @@ namespace TraderClock
             enableQuotes.IsChecked = Settings.Default.enableGoogleFinanceInquiries;
             language.SelectedIndex = Settings.Default.DefaultLanguage;
             clockStyle.SelectedIndex = Settings.Default.DefaultClockStyle;
-            markets.ReadXml(File.Exists(userMarketsFile) ? userMarketsFile : Settings.Default.DefaultMarketsFile);
+            markets.ReadXml(Settings.Default.MarketsFile);
             marketGrid.ItemsSource = markets.Tables[0].DefaultView;
         }
 
@@ -42,8 +40,8 @@ namespace TraderClock
             Settings.Default.DefaultLanguage = language.SelectedIndex;
             Settings.Default.DefaultClockStyle = clockStyle.SelectedIndex;
             Settings.Default.Save();
-            Directory.CreateDirectory(Path.GetDirectoryName(userMarketsFile));
-            markets.WriteXml(userMarketsFile);
+            Directory.CreateDirectory(Path.GetDirectoryName(Settings.Default.UserMarketsPath));
+            markets.WriteXml(Settings.Default.UserMarketsPath);
             Close();
         }
     }
